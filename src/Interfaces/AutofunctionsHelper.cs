@@ -30,8 +30,8 @@ namespace Plugin.SEM.Interfaces
         {
             get { lock (list) { return list[index]; } }
             // The event is raised outside the lock so handlers can touch the list again without
-            // deadlock; a Replace event passes only the new item, not the old one.
-            set { lock (list) { list[index] = value; } OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedAction.Replace, value, index); }
+            // deadlock; a Replace event passes the new item, the replaced one and the index.
+            set { T oldItem; lock (list) { oldItem = list[index]; list[index] = value; } OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Replace, value, oldItem, index)); }
         }
 
         public NotifyingList()

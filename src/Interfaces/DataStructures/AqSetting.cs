@@ -100,7 +100,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
 
         public override string ToString()
         {
-            return $"    <scan HFV=\"{HFV}\" VFV=\"{VFV}\" resX=\"{Resolution.X}\" resY=\"{Resolution.Y}\" dwell=\"{DwellTime}\" li=\"{LineIntegration}\" nof=\"{NumberOfFrames}\"  />";
+            return $"    <scan HFV=\"{HFV}\" VFV=\"{VFV}\" resX=\"{Resolution.X}\" resY=\"{Resolution.Y}\" dwell=\"{DwellTime}\" li=\"{LineIntegration}\" nof=\"{string.Join(" ", NumberOfFrames)}\"  />";
         }
 
         /// <summary>
