@@ -77,9 +77,11 @@ namespace Plugin.SEM.Interfaces
 
         public void Add(T item)
         {
-            // Count is read outside the lock, so with concurrent adds the item may not land at the
-            // end; Insert throws if the list shrank meanwhile.
-            this.Insert(list.Count, item);
+            // Captures the count inside the same lock as the add, as AddRange does, so the event's
+            // index is where the item really landed.
+            int index;
+            lock (list) { index = list.Count; list.Add(item); }
+            OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedAction.Add, item, index);
         }
 
         public void Clear()

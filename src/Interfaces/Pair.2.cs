@@ -80,7 +80,7 @@ namespace Plugin.SEM.Interfaces
 
         public static bool operator !=(Pair<T> input1, T c)
         {
-            return (dynamic)input1.X != c && (dynamic)input1.Y != c;
+            return (dynamic)input1.X != c || (dynamic)input1.Y != c;
         }
 
         public static bool operator >(Pair<T> input1, T c)

@@ -52,6 +52,7 @@ namespace Plugin.SEM.Tests
             Assert.True(Pair.Create(1, 1) == 1);
             Assert.False(Pair.Create(1, 2) == 1);
             Assert.True(Pair.Create(2, 3) != 1);
+            Assert.True(Pair.Create(1, 2) != 1);
         }
 
         [Fact]

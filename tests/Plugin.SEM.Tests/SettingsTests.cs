@@ -46,14 +46,14 @@ namespace Plugin.SEM.Tests
         }
 
         [Fact]
-        public void CopySharesOnlyTheFrameCounts()
+        public void CopySharesNothingWithTheSource()
         {
             var setting = new AqSetting(1e-5, 2e-5, 512, 1024, 2) { DwellTime = 1e-6, BitDepth = 16 };
             var copy = setting.MakeCopy();
             copy.Resolution.X = 1;
             copy.NumberOfFrames[1] = 7;
             Assert.Equal(512, setting.Resolution.X);
-            Assert.Equal(7, setting.NumberOfFrames[1]);
+            Assert.Equal(1, setting.NumberOfFrames[1]);
             Assert.Equal(1e-6, copy.DwellTime);
             Assert.Equal(16, copy.BitDepth);
             Assert.Equal(2e-5, copy.VFV);
@@ -87,13 +87,17 @@ namespace Plugin.SEM.Tests
         }
 
         [Fact]
-        public void InfoShowsTheWorkingDistanceInMillimetres()
+        public void InfoShowsTheWorkingDistanceInMillimetresAndTheImageShiftInMicrometres()
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            var absolute = new AbsoluteOpticalSettings { WD = 0.005, Stigmator = Pair.Create(0.25, -0.5) };
+            var absolute = new AbsoluteOpticalSettings { WD = 0.005, Stigmator = Pair.Create(0.25, -0.5), ImageShift = new BeamShiftXYCorrection(2e-6, 0) };
+            var relative = new RelativeOpticalSettings { ImageShift = new BeamShiftXYCorrection(0, -1e-6) };
             Assert.Contains("    WD [mm]                 =  5.000000" + Environment.NewLine, absolute.MakeInfo());
             Assert.Contains("    Stigmator               =  0.25, -0.5" + Environment.NewLine, absolute.MakeInfo());
+            Assert.Contains("    ImageShiftXY[um]        =  2.0000, 0.0000" + Environment.NewLine, absolute.MakeInfo());
+            Assert.Contains("    delta ImageShiftXY[um]        =  0.0000, -1.0000" + Environment.NewLine, relative.MakeInfo());
             Assert.Contains("    delta ImageShiftXY[um]        =  , " + Environment.NewLine, new RelativeOpticalSettings { ImageShift = null }.MakeInfo());
+            Assert.Contains("    ImageShiftXY[um]        =  , " + Environment.NewLine, new AbsoluteOpticalSettings { ImageShift = null }.MakeInfo());
         }
 
         [Fact]

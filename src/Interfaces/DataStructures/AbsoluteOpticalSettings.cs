@@ -11,7 +11,8 @@ namespace Plugin.SEM.Interfaces.DataStructures
         {
             var export = string.Empty;
             var sep = Environment.NewLine;
-            // WD is stored in meters and shown in mm. Null properties print as empty.
+            // WD and ImageShift are stored in meters and shown in mm and um. Null properties print
+            // as empty.
             export += "" +
                       $"    SourceTiltXY            =  {SourceTilt?.X}, {SourceTilt?.Y}" + sep +
                       $"    Contrast (%)            =  {Contrast}" + sep +
@@ -21,7 +22,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
                       $"    StigmatorCenteringX     =  {StigmatorCenteringX?.X}, {StigmatorCenteringX?.Y}" + sep +
                       $"    StigmatorCenteringY     =  {StigmatorCenteringY?.X}, {StigmatorCenteringY?.Y}" + sep +
                       $"    Stigmator               =  {Stigmator?.X}, {Stigmator?.Y}" + sep +
-                      $"    ImageShiftXY[um]        =  {ImageShift.DeltaX:F4}, {ImageShift.DeltaY:F4}" + sep ;
+                      $"    ImageShiftXY[um]        =  {ImageShift?.DeltaX * 1e6:F4}, {ImageShift?.DeltaY * 1e6:F4}" + sep ;
 
             return export;
         }

@@ -65,8 +65,8 @@ namespace Plugin.SEM.Interfaces.DataStructures
         }
 
         /// <summary>
-        /// NumberOfFrames is assigned by reference, so the copy and the source share that array.
-        /// Resolution is copied through Pair.From.
+        /// NumberOfFrames is copied into a new array and Resolution through Pair.From, so the copy
+        /// shares neither with the source.
         /// </summary>
         public AqSetting MakeCopy()
         {
@@ -79,7 +79,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
                 ScanInterlacing = ScanInterlacing,
                 DriftCorrected = DriftCorrected,
                 ReferenceNumberOfFrames = ReferenceNumberOfFrames,
-                NumberOfFrames = NumberOfFrames,
+                NumberOfFrames = NumberOfFrames?.ToArray(),
                 DwellTime = DwellTime,
                 BitDepth = BitDepth,
                 ReducedArea = ReducedArea,

@@ -21,9 +21,9 @@ namespace Plugin.SEM.Interfaces.DataStructures
                       $"    delta StigmatorCenteringX     =  {StigmatorCenteringX?.X}, {StigmatorCenteringX?.Y}" + sep +
                       $"    delta StigmatorCenteringY     =  {StigmatorCenteringY?.X}, {StigmatorCenteringY?.Y}" + sep +
                       $"    delta Stigmator               =  {Stigmator?.X}, {Stigmator?.Y}" + sep +
-                      $"    delta ImageShiftXY[um]        =  {ImageShift?.DeltaX:F4}, {ImageShift?.DeltaY:F4}" + sep; 
-            // Like the absolute form, ImageShift is printed unscaled here. A null ImageShift
-            // prints empty instead of throwing.
+                      $"    delta ImageShiftXY[um]        =  {ImageShift?.DeltaX * 1e6:F4}, {ImageShift?.DeltaY * 1e6:F4}" + sep; 
+            // Like the CSV record, ImageShift is stored in meters and printed in um. A null
+            // ImageShift prints empty.
             return export;
         }
 
