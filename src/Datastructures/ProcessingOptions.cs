@@ -141,7 +141,7 @@ namespace Plugin.SEM.Datastructures
         public RegistrationAlgorithms Algorithm { get; set; }
 
         [DataMember(Order = 4)]
-        public bool On { get; set; } = true;
+        public bool On { get; set; } = OnDefault;
     }
 
     [DataContract]
@@ -183,7 +183,7 @@ namespace Plugin.SEM.Datastructures
         /// Otherwise we'd get a two-layered picture (so that it's not clear, what's STIR and what not)
         /// </summary>
         [DataMember(Order = 2)]
-        public bool PreferLessExposedPixels { get; set; } = true;
+        public bool PreferLessExposedPixels { get; set; } = PreferLessExposedPixelsDefault;
     }
 
     [DataContract]
