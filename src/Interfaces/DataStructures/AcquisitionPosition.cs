@@ -1,6 +1,3 @@
-using Plugin.SEM.Interfaces.DataStructures;
-using System.Linq.Expressions;
-
 namespace Plugin.SEM.Interfaces.DataStructures
 {
     /// <summary>

@@ -37,7 +37,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
         {
             lock (locker)
             {
-                return ((IEnumerable)concurrentBag).GetEnumerator();
+                return concurrentBag.GetEnumerator();
             }
         }
 
@@ -45,7 +45,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
         {
             lock (locker)
             {
-                return ((IEnumerable<T>) concurrentBag).GetEnumerator();
+                return concurrentBag.GetEnumerator();
             }
 
         }

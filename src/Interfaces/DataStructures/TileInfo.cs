@@ -14,7 +14,7 @@ namespace Plugin.SEM.Interfaces.DataStructures
         {
            
             base.CopyFrom(other);
-            TileIndex = other.TileIndex.Clone() as Pair<int>; 
+            TileIndex = other.TileIndex.Clone(); 
         }
     }
 }
