@@ -110,25 +110,25 @@ namespace Plugin.SEM.Interfaces.DataStructures
         public static StageXYCorrection ToStage(this BeamShiftXYCorrection beamShiftCorrection, double alphaDEG)
         {
             var alpha = Deg2Rad(alphaDEG); //Converting angle from degrees to radians
-            var sinAlpha = System.Math.Sin(alpha);
-            var cosAlpha = System.Math.Cos(alpha);
-            var temporaryx = cosAlpha * beamShiftCorrection.DeltaX - sinAlpha * beamShiftCorrection.DeltaY;
-            var temporaryy = sinAlpha * beamShiftCorrection.DeltaX + cosAlpha * beamShiftCorrection.DeltaY;
-            return new StageXYCorrection(-1.0 * temporaryx, -1.0 * temporaryy);
+            var sinAlpha = Math.Sin(alpha);
+            var cosAlpha = Math.Cos(alpha);
+            var rotatedX = cosAlpha * beamShiftCorrection.DeltaX - sinAlpha * beamShiftCorrection.DeltaY;
+            var rotatedY = sinAlpha * beamShiftCorrection.DeltaX + cosAlpha * beamShiftCorrection.DeltaY;
+            return new StageXYCorrection(-1.0 * rotatedX, -1.0 * rotatedY);
         }
 
         /// <summary>
         /// Inverse of ToStage. It rotates by -alpha and negates. Example: alpha=90 and stage (0,-1)
         /// give beam shift (1,0).
         /// </summary>
-        public static BeamShiftXYCorrection ToBeamShift(this StageXYCorrection beamShiftCorrection, double alphaDEG)
+        public static BeamShiftXYCorrection ToBeamShift(this StageXYCorrection stageCorrection, double alphaDEG)
         {
             var alpha = Deg2Rad(-alphaDEG); //Converting angle from degrees to radians
-            var sinAlpha = System.Math.Sin(alpha);
-            var cosAlpha = System.Math.Cos(alpha);
-            var temporaryx = cosAlpha * beamShiftCorrection.DeltaX - sinAlpha * beamShiftCorrection.DeltaY;
-            var temporaryy = sinAlpha * beamShiftCorrection.DeltaX + cosAlpha * beamShiftCorrection.DeltaY;
-            return new BeamShiftXYCorrection(-1.0 * temporaryx, -1.0 * temporaryy);
+            var sinAlpha = Math.Sin(alpha);
+            var cosAlpha = Math.Cos(alpha);
+            var rotatedX = cosAlpha * stageCorrection.DeltaX - sinAlpha * stageCorrection.DeltaY;
+            var rotatedY = sinAlpha * stageCorrection.DeltaX + cosAlpha * stageCorrection.DeltaY;
+            return new BeamShiftXYCorrection(-1.0 * rotatedX, -1.0 * rotatedY);
         }
     }
 }
